@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Opens a web page when this object's collider is tapped or clicked.
+/// </summary>
+public class ConceptWebsite : MonoBehaviour {
+	void OnMouseDown() {
+
+        Debug.Log("concept email on mouse down");
+
+		Application.OpenURL("http://www.studio-south.example");
+	}
+}
