@@ -167,6 +167,9 @@ public class MyGun : MonoBehaviour {
 						
 					}
 					
+					// Untagged at once so the dying spider is neither scored nor counted again.
+					hit.collider.gameObject.tag = "Untagged";
+
 					// The two-second delay lets the death animation play before the spider
 					// disappears.
 					Destroy(hit.collider.gameObject, 2);

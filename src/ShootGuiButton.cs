@@ -108,7 +108,10 @@ public class ShootGuiButton : MonoBehaviour {
 
 												// Removes the top remaining icon; with 3 bullets
 												// left, goBullet[2] is destroyed.
-												Destroy(goBullet[GameObject.FindGameObjectsWithTag("Bullet").Length - 1]);
+												GameObject goShot = goBullet[GameObject.FindGameObjectsWithTag("Bullet").Length - 1];
+												// Untagged at once, as Destroy waits for the frame's end.
+												goShot.tag = "Untagged";
+												Destroy(goShot);
 												myGun.Shoot();
 
 												StartCoroutine(GunAnim());	

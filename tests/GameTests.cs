@@ -170,6 +170,11 @@ public class GameTests {
 		Assert.Equal("SCORE:\n10", Text("Score"));
 		Assert.EndsWith("audio: one shot gunshot\naudio: one shot spider\n", screen.ToString());
 
+		// A second shot at the dying spider neither scores nor removes an icon.
+		Play("tap 730 90");
+		Assert.Equal("SCORE:\n10", Text("Score"));
+		Assert.NotNull(Find("RedSpiders1"));
+
 		Play("wait 1.9");
 		Assert.NotNull(Find("RedSpider0"));
 		Play("wait 0.2");
@@ -181,6 +186,12 @@ public class GameTests {
 		Assert.Null(Find("BlackSpiders1"));
 		Assert.NotNull(Find("BlackSpiders0"));
 		Assert.Equal("SCORE:\n20", Text("Score"));
+
+		// The next black spider, shot while the first is dying, removes the next icon.
+		black.transform.position = Find("RedSpider2").transform.position = new Vector3(0, 0, 30);
+		Play("tap 730 90");
+		Assert.Null(Find("BlackSpiders0"));
+		Assert.Equal("SCORE:\n30", Text("Score"));
 	}
 
 	[Fact]
