@@ -142,7 +142,7 @@ public class MyGun : MonoBehaviour {
 
 					if (hit.collider.gameObject.tag == "SpiderRed") {
 
-						hit.collider.gameObject.gameObject.animation.CrossFade("death1");
+						hit.collider.gameObject.animation.CrossFade("death1");
 
 						// Removes the last icon; with 3 red spiders left, goRed[2] is destroyed.
 						Destroy(goRed[goSpidersRed.Length-1]);
@@ -151,7 +151,7 @@ public class MyGun : MonoBehaviour {
 						
 					if (hit.collider.gameObject.tag == "SpiderBlack") {
 
-						hit.collider.gameObject.gameObject.animation.CrossFade("death2");
+						hit.collider.gameObject.animation.CrossFade("death2");
 
 						Destroy(goBlack[goSpidersBlack.Length-1]);
 

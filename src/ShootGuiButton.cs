@@ -47,7 +47,7 @@ public class ShootGuiButton : MonoBehaviour {
 		
 			goBullet[i] = new GameObject("Bullet" + i);
 			goBullet[i].transform.localScale = new Vector3(0.03f, 0.03f, 0.03f);
-			goBullet[i].gameObject.tag = "Bullet";
+			goBullet[i].tag = "Bullet";
 
 			guiBullet[i] = (GUITexture)goBullet[i].AddComponent(typeof(GUITexture));
 			guiBullet[i].transform.position = new Vector3(0, 0.2f, 1);
