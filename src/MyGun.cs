@@ -135,7 +135,7 @@ public class MyGun : MonoBehaviour {
 					
 		            Debug.Log(hit.collider.gameObject.tag );
 
-					Vector3 headPosition = new Vector3(hit.collider.gameObject.transform.position.x, hit.collider.gameObject.transform.position.y, hit.collider.gameObject.transform.position.z);
+					Vector3 headPosition = hit.collider.gameObject.transform.position;
 					GameObject particleHead = Instantiate(goParticleBlood, headPosition, hit.collider.gameObject.transform.rotation) as GameObject;
 					// Parented to the spider so the blood effect follows and is destroyed with it.
 					particleHead.transform.parent = hit.collider.gameObject.transform;
