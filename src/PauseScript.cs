@@ -96,11 +96,9 @@ public class PauseScript : MonoBehaviour {
 							
 							}else {
 
-								Texture x = texPlayBtn;
+								goPlayPause.guiTexture.texture = texPlayBtn;
 								
-								goPlayPause.guiTexture.texture = x;
-								
-								if (x)
+								if (texPlayBtn)
 								{
 
 									paused = togglePause();

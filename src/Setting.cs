@@ -120,11 +120,9 @@ public class Setting : MonoBehaviour {
 
 							}else {
 
-								Texture x = texUnchecked;
+								goMusic.guiTexture.texture = texUnchecked;
 								
-								goMusic.guiTexture.texture = x;
-								
-								if (x)
+								if (texUnchecked)
 								{
 
 									goMusic.guiTexture.texture = texChecked;
@@ -160,11 +158,9 @@ public class Setting : MonoBehaviour {
 								
 							}else {
 								
-								Texture y = texUnchecked;
+								goSound.guiTexture.texture = texUnchecked;
 								
-								goSound.guiTexture.texture = y;
-								
-								if (y)
+								if (texUnchecked)
 								{
 									
 									goSound.guiTexture.texture = texChecked;
