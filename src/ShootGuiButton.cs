@@ -19,7 +19,7 @@ public class ShootGuiButton : MonoBehaviour {
 
 	public GameObject goReload;
 
-    private int i;
+    private int startCalls;
 
 	// Use this for initialization
 	void Start () {
@@ -30,8 +30,8 @@ public class ShootGuiButton : MonoBehaviour {
 
 		LoadGun();
 
-	    i++;
-        Debug.Log("Start called  = " + i);
+	    startCalls++;
+        Debug.Log("Start called  = " + startCalls);
 
     }
 
